@@ -14,7 +14,7 @@ internal class SupportViewModel : BaseViewModel
 
     public SupportViewModel() => WebSiteCommand = new CommandType<string>(OpenWebSite);
 
-    private void OpenWebSite(string url)
+    internal static void OpenWebSite(string url)
     {
         try
         {
