@@ -1,6 +1,6 @@
 /*
- * The client's jobs through its own view models and services, as Locator joins them: connecting
- * through the TUN service (J3), importing a profile (J4), storing network settings (J5) and the
+ * The client's jobs through its own view models and services, as Locator joins them: navigation
+ * (J2), connecting through the TUN service (J3), importing a profile (J4), storing network settings (J5) and the
  * traffic figures on Home (J7).
  */
 using FenviFen.VPN.Interfaces;
@@ -29,6 +29,29 @@ public class ClientTests
         XRaySettingsService settings = Locator.Resolve<XRaySettingsService>();
         settings.UpdateMode(Mode.Tun);
         settings.UpdateTun("10.0.135.10", port, true);
+    }
+
+    [Fact]
+    public void NavigationShowsItsViewAndMarksOnlyItsItem()
+    {
+        var main = new MainViewModel();
+        bool[] Marks() => new[] { main.IsHomeVm, main.IsSettingsVm, main.IsAboutVm, main.IsSuppotVm, main.IsDonate };
+
+        main.SettingsViewCommand.Execute(null);
+        Assert.Same(main.SettingsVm, main.CurrentView);
+        Assert.Equal(new[] { false, true, false, false, false }, Marks());
+
+        main.AboutViewCommand.Execute(null);
+        Assert.Same(main.AboutVm, main.CurrentView);
+        Assert.Equal(new[] { false, false, true, false, false }, Marks());
+
+        main.SupportViewCommand.Execute(null);
+        Assert.Same(main.SupportVm, main.CurrentView);
+        Assert.Equal(new[] { false, false, false, true, false }, Marks());
+
+        main.HomeViewCommand.Execute(null);
+        Assert.Same(main.HomeVm, main.CurrentView);
+        Assert.Equal(new[] { true, false, false, false, false }, Marks());
     }
 
     [Fact]
