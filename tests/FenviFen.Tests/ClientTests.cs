@@ -1,14 +1,16 @@
 /*
  * The client's jobs through its own view models and services, as Locator joins them: navigation
- * (J2), connecting through the TUN service (J3), importing a profile (J4), storing network settings (J5) and the
- * traffic figures on Home (J7).
+ * (J2), connecting through the TUN service (J3), importing a profile (J4), storing network settings
+ * (J5), and the traffic figures on Home with their formatting (J7).
  */
+using FenviFen.VPN.Extensions;
 using FenviFen.VPN.Interfaces;
 using FenviFen.VPN.IoC;
 using FenviFen.VPN.MVVM.Model;
 using FenviFen.VPN.MVVM.ViewModel;
 using FenviFen.VPN.Services;
 using FenviFen.VPN.Services.QRCode;
+using System.Globalization;
 using XRay.Net.Models;
 using XRay.Net.Services;
 
@@ -132,8 +134,20 @@ public class ClientTests
             Thread.Sleep(100);
 
         NetworkInfo info = home.NetworkInfo;
-        foreach (string figure in new[] { info.CurrentDownload, info.MaxDownload, info.TotalDownload,
-                     info.CurrentUpload, info.MaxUpload, info.TotalUpload })
-            Assert.Matches(@"^\d+(\.\d)? [KMGTP]?B", figure);
+        foreach (string speed in new[] { info.CurrentDownload, info.MaxDownload, info.CurrentUpload, info.MaxUpload })
+            Assert.Matches(@"^\d+([.,]\d)? [KMGTP]?Bps$", speed);
+        foreach (string total in new[] { info.TotalDownload, info.TotalUpload })
+            Assert.Matches(@"^\d+([.,]\d)? [KMGTP]?B$", total);
+    }
+
+    [Fact]
+    public void ConvertByteSpeedKeepsTheSuffixBelowAtAndAboveOneUnit()
+    {
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+
+        Assert.Equal("500 Bps", 500L.ConvertByteSpeed("Bps"));
+        Assert.Equal("1.0 KBps", 1000L.ConvertByteSpeed("Bps"));
+        Assert.Equal("1.5 KBps", 1500L.ConvertByteSpeed("Bps"));
+        Assert.Equal("2.5 MBps", 2500000L.ConvertByteSpeed("Bps"));
     }
 }

@@ -1,5 +1,6 @@
 /*
- * Formats a byte count with a prefix letter. Counts below unit print as plain bytes. Otherwise the
+ * Formats a byte count with a prefix letter. Counts below unit print whole with the suffix, so 500
+ * with suffix "Bps" gives "500 Bps". Otherwise the
  * integer part of log base unit picks both the divisor and the letter; for example, 1500 with
  * suffix "Bps" gives exp 1 and "1.5 KBps".
  */
@@ -12,7 +13,7 @@ public static class StringExtensions
     {
         if (bytes < unit)
         {
-            return $"{bytes} B";
+            return $"{bytes} {suffix}";
         }
 
         int exp = (int)(Math.Log(bytes) / Math.Log(unit));

@@ -1,6 +1,7 @@
 /*
- * Imports a connection profile from a QR code image. The load command opens a file picker on its
- * own STA thread, and a .png or .jpg pick is decoded into a URL string held in UrlData. The apply
+ * Imports a connection profile from a QR code image or a .xray file. The load command opens a file
+ * picker on its own STA thread; a .png or .jpg pick is decoded, and a .xray pick is read, into a
+ * URL string held in UrlData. The apply
  * command parses that string into profile info, saves a Profile built from it and closes the
  * window. UrlData is the only state passed from the load step to the apply step, so apply works on
  * whatever text it holds, whether decoded or typed in. The three services are resolved from
@@ -90,9 +91,9 @@ public class LoadConfigViewModel : BaseViewModel
             switch (fileExtension)
             {
                 case ".xray":
-                    string path = File.ReadAllText(openFileDialog.FileName);
+                    UrlData = File.ReadAllText(openFileDialog.FileName);
                     break;
-                // Only image picks are decoded; any other extension leaves UrlData as it was.
+                // Image picks are decoded; any other extension leaves UrlData as it was.
                 case ".png" or ".jpg": 
                     ShowConfig(openFileDialog.FileName);
                     break;
