@@ -2,7 +2,7 @@
  * Traffic figures of the up, non-loopback network interfaces. Each call sums their received and
  * sent bytes: the current speed is the bytes per second since the last call, the max is the
  * highest current speed so far, and the total counts from the first call. The address is the first
- * IPv4 address of those interfaces.
+ * IPv4 address of those interfaces. Calls run one at a time, as timer callbacks may overlap.
  */
 using FenviFen.VPN.Extensions;
 using FenviFen.VPN.MVVM.Model;
@@ -10,6 +10,7 @@ using System;
 using System.Linq;
 using System.Net.NetworkInformation;
 using System.Net.Sockets;
+using System.Runtime.CompilerServices;
 
 namespace FenviFen.VPN.Services.Network;
 
@@ -23,6 +24,7 @@ public class MonitoringNetworksService
     private long _maxUpload;
     private DateTime _lastTime;
 
+    [MethodImpl(MethodImplOptions.Synchronized)]
     public NetworkInfo GetNetworkInfo()
     {
         NetworkInterface[] interfaces = NetworkInterface.GetAllNetworkInterfaces()
