@@ -1,10 +1,11 @@
 /*
  * Edits network settings for the tunnel service. On creation it copies NetworkSettings from
  * XRaySettingsService into bindable properties, holding ports as strings for text binding. Each
- * change command opens a ManagerMessageView prefilled with the current value and writes any text
- * the dialog returns into the property. It then parses that value and pushes it back through the
- * matching Update call. TUN IP, TUN port and the UDP flag always travel together through
- * UpdateTun, so changing any one of them resends the other two.
+ * change command opens a ManagerMessageView prefilled with the current value and writes the text
+ * the dialog returns into the property; a port takes it only when it is a whole number. It then
+ * parses that value and pushes it back through the matching Update call. TUN IP, TUN port and the
+ * UDP flag always travel together through UpdateTun, so changing any one of them resends the other
+ * two.
  */
 using FenviFen.VPN.Helpers;
 using FenviFen.VPN.IoC;
@@ -85,11 +86,11 @@ internal class SettingsViewModel : BaseViewModel
     {
         ChangeValue("Proxy Port", ProxyPort, textValue =>
         {
-            ProxyPort = textValue;
+            if (int.TryParse(textValue, out _))
+                ProxyPort = textValue;
         });
 
-        // Parses whatever ProxyPort holds once ChangeValue returns, so the text must be a whole
-        // number.
+        // ProxyPort only ever takes a whole number, so the parse holds once ChangeValue returns.
         _xRaySettingsService.UpdateProxyPort(int.Parse(ProxyPort));
     }
 
@@ -97,7 +98,8 @@ internal class SettingsViewModel : BaseViewModel
     {
         ChangeValue("TUN Port", TunPort, textValue =>
         {
-            TunPort = textValue;
+            if (int.TryParse(textValue, out _))
+                TunPort = textValue;
         });
 
         _xRaySettingsService.UpdateTun(TunIp, int.Parse(TunPort), UdpEnabled);

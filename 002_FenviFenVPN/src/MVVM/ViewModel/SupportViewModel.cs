@@ -18,7 +18,7 @@ internal class SupportViewModel : BaseViewModel
     {
         try
         {
-            Process.Start("explorer", url);
+            Process.Start("explorer", url)?.Dispose();
         }
         catch (Exception ex)
         {
