@@ -1,7 +1,7 @@
 /*
- * The client's jobs through its own view models and services, as Locator joins them: navigation
- * (J2), connecting through the TUN service (J3), importing a profile (J4), storing network settings
- * (J5), and the traffic figures on Home with their formatting (J7).
+ * The client's jobs through its own view models and services, as Locator joins them: navigation,
+ * connecting through the TUN service, importing a profile, storing network settings, and the
+ * traffic figures on Home with their formatting.
  */
 using FenviFen.VPN.Extensions;
 using FenviFen.VPN.Interfaces;

@@ -1,5 +1,5 @@
 /*
- * Job J1: the TUN service run as a process refuses a bad port, and on a good one listens and
+ * The TUN service run as a process refuses a bad port, and on a good one listens and
  * answers a client's "{tunIp} {udp}" line with OK.
  */
 using System.Net.Sockets;
