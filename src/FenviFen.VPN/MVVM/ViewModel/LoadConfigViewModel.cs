@@ -135,9 +135,7 @@ public class LoadConfigViewModel : BaseViewModel
     
     private void ErrorShowDialog(string title, string value)
     {
-        ManagerMessageView managerMessageView = new ManagerMessageView(title, value);
-
-        managerMessageView.MessageShowDialog();
+        new ManagerMessageView(title, value).MessageShowDialog();
     }
 
     private void CloseWindow(ICloseable closeable) => closeable?.Close();

@@ -54,7 +54,7 @@ internal class SettingsViewModel : BaseViewModel
 
         // Runs before the commands are built, so the defaults are overwritten before any command
         // can send them to the service.
-        Inizialization();
+        Initialization();
 
         TunIpCommand = new Command(ChangeTunIp);
         TunPortCommand = new Command(ChangeTunPort);
@@ -69,7 +69,7 @@ internal class SettingsViewModel : BaseViewModel
         UdpEnabledCommand = new Command(() => _xRaySettingsService.UpdateTun(TunIp, int.Parse(TunPort), UdpEnabled));
     }
 
-    private void Inizialization()
+    private void Initialization()
     {
         NetworkSettings networkSettings = _xRaySettingsService.GetNetworkSettings();
 
